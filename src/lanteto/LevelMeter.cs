@@ -193,6 +193,8 @@ namespace lanteto.simulationControls
 			
 			Bar.Size=sizeBar;
 			Display.Size=sizeDisplay;
+			puntoTop=(int)((pMaxValue-pTopLimit)/valuesSpan * Bar.Size.Height);
+			puntoBottom=(int)((pMaxValue-pBottomLimit)/valuesSpan * Bar.Size.Height);
 
 			punto=this.Location;
 			punto.Y=this.Height-Display.Height;
@@ -221,7 +223,7 @@ namespace lanteto.simulationControls
 				if(pValue<pMinValue) tmp=pMinValue;
 				if(pValue>pMaxValue) tmp=pMaxValue;
 
-				Yrect=(int)(Bar.Size.Height*(valuesSpan-tmp)/valuesSpan);
+				Yrect=(int)(Bar.Size.Height*(pMaxValue-tmp)/valuesSpan);
 
 				graf.FillRectangle(pBrushSfondo, new Rectangle(0,0,Bar.Size.Width,Yrect));				
 				graf.FillRectangle(pBrushIndicatore,new Rectangle(0,Yrect,Bar.Size.Width,Bar.Size.Height));
@@ -249,11 +251,11 @@ namespace lanteto.simulationControls
 
 				if(graf.MeasureString(pValue.ToString(),pFont).ToSize().Width <= Display.Size.Width)
 				{
-					graf.DrawString(pValue.ToString(),pFont,Brushes.Lime,(Display.Size.Width-graf.MeasureString(pValue.ToString(),pFont).ToSize().Width)/2,0);
+					graf.DrawString(pValue.ToString(),pFont,Brushes.Lime,(Display.Size.Width-graf.MeasureString(pValue.ToString(),pFont).ToSize().Width)/2,0,pFormat);
 				}
 				else
 				{
-					graf.DrawString(pValue.ToString(),pFont ,Brushes.Lime,0,0);
+					graf.DrawString(pValue.ToString(),pFont ,Brushes.Lime,0,0,pFormat);
 				}
 			}
 		}
@@ -275,8 +277,8 @@ namespace lanteto.simulationControls
 			{
 				pMaxValue=value;
 				valuesSpan = pMaxValue - pMinValue;
-				puntoTop=(int)((valuesSpan-pTopLimit)/valuesSpan * Bar.Size.Height);
-				puntoBottom=(int)((valuesSpan-pBottomLimit)/valuesSpan * Bar.Size.Height);
+				puntoTop=(int)((pMaxValue-pTopLimit)/valuesSpan * Bar.Size.Height);
+				puntoBottom=(int)((pMaxValue-pBottomLimit)/valuesSpan * Bar.Size.Height);
 			}
 		}
 		//......................................
@@ -287,8 +289,8 @@ namespace lanteto.simulationControls
 			{
 				pMinValue=value;
 				valuesSpan = pMaxValue - pMinValue;
-				puntoTop=(int)((valuesSpan-pTopLimit)/valuesSpan * Bar.Size.Height);
-				puntoBottom=(int)((valuesSpan-pBottomLimit)/valuesSpan * Bar.Size.Height);
+				puntoTop=(int)((pMaxValue-pTopLimit)/valuesSpan * Bar.Size.Height);
+				puntoBottom=(int)((pMaxValue-pBottomLimit)/valuesSpan * Bar.Size.Height);
 			}
 		}
 		//......................................
@@ -353,7 +355,7 @@ namespace lanteto.simulationControls
 			set
 			{
 				pTopLimit=value;
-				puntoTop=(int)((valuesSpan-pTopLimit)/valuesSpan * Bar.Size.Height);
+				puntoTop=(int)((pMaxValue-pTopLimit)/valuesSpan * Bar.Size.Height);
 			}
 		}
 		//......................................
@@ -363,7 +365,7 @@ namespace lanteto.simulationControls
 			set
 			{
 				pBottomLimit=value;
-				puntoBottom=(int)((valuesSpan-pBottomLimit)/valuesSpan * Bar.Size.Height);
+				puntoBottom=(int)((pMaxValue-pBottomLimit)/valuesSpan * Bar.Size.Height);
 			}
 		}
 		//......................................

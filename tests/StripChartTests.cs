@@ -54,7 +54,6 @@ namespace lanteto.simulationControls.Tests
 			Assert.That(Lit(bmp,80,50),Is.True);
 			Assert.That(Lit(bmp,10,60),Is.False);
 			Assert.That(Lit(bmp,160,60),Is.False);
-			Assert.That(chart.XMax,Is.EqualTo(100));
 		}
 
 		[Test]

@@ -87,6 +87,10 @@ namespace lanteto.simulationControls.Tests
 			meter.Format.Alignment=StringAlignment.Far;
 			meter.Refresh();
 			Assert.That(LimeIn(Screen(meter),0),Is.False);
+
+			//Under 30 pixels the bar leaves the display 2, still enough for a font
+			meter.ShowBar=true;
+			Assert.That(()=>meter.Height=20,Throws.Nothing);
 		}
 
 		private static bool LimeIn(Bitmap bmp,int fromRow)

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Windows.Forms;
 using NUnit.Framework;
 
 namespace lanteto.simulationControls.Tests
@@ -30,14 +31,28 @@ namespace lanteto.simulationControls.Tests
 		[Test]
 		public void AddPointAndPlotDrawTheScaledLine()
 		{
-			StripChart chart=Chart(50,150);
+			//Plot before the chart is shown draws nothing yet
+			StripChart chart=new StripChart(50,150,0,100);
 			chart.AddPoint(50,25);
+			chart.Plot();
+			chart.Size=new Size(200,100);
+			Show(chart);
 			chart.AddPoint(new PointF(150,75));
 			chart.Plot();
 
 			Bitmap bmp=Screen(chart);
 			Assert.That(Lit(bmp,100,50),Is.True);
 			Assert.That(Lit(bmp,100,20) || Lit(bmp,100,80),Is.False);
+
+			//Covered by another window and uncovered, the line is drawn again
+			Form cover=new Form();
+			cover.FormBorderStyle=FormBorderStyle.None;
+			cover.StartPosition=FormStartPosition.Manual;
+			cover.Location=new Point(0,0);
+			cover.Show();
+			Pump(300);
+			cover.Dispose();
+			Assert.That(Lit(Screen(chart),100,50),Is.True);
 		}
 
 		[Test]
@@ -93,6 +108,9 @@ namespace lanteto.simulationControls.Tests
 		public void SparseDataIsKeptOnlyWhenAccepted()
 		{
 			StripChart chart=Chart(0,100);
+			//A first point at 0.6 takes column 1: a point at 1 is in the next one
+			chart.AddPoint(0.6f,50);
+			chart.AddPoint(1,90);
 			chart.AddPoint(20,50);
 			chart.AddPoint(20.2f,90);
 			chart.AddPoint(60,50);
@@ -101,6 +119,7 @@ namespace lanteto.simulationControls.Tests
 			chart.Plot();
 
 			Bitmap bmp=Screen(chart);
+			Assert.That(Lit(bmp,20,30),Is.True);
 			Assert.That(Lit(bmp,80,50),Is.True);
 			Assert.That(Lit(bmp,40,30),Is.False);
 			Assert.That(Lit(bmp,120,30),Is.True);

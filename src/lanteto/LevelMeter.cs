@@ -204,7 +204,7 @@ namespace lanteto.simulationControls
 
 			if(pShowDisplay)//Font size from display
 			{
-				pFont=new System.Drawing.Font(pFont.FontFamily, Display.Size.Height-2, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Pixel);
+				pFont=new System.Drawing.Font(pFont.FontFamily, Math.Max(1,Display.Size.Height-2), System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Pixel);
 			}
 		}
 		

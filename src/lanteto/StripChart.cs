@@ -92,6 +92,7 @@ namespace lanteto.simulationControls
 			this.lavagna.Size = new System.Drawing.Size(240, 112);
 			this.lavagna.TabIndex = 0;
 			this.lavagna.TabStop = false;
+			this.lavagna.Paint += new System.Windows.Forms.PaintEventHandler(this.StripChart_Paint);
 			// 
 			// UpdateTimer
 			// 
@@ -123,7 +124,7 @@ namespace lanteto.simulationControls
 	
 		private void StripChart_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
-			Plot();
+			BeginInvoke(new MethodInvoker(Plot));//once the picture box has painted its background
 		}
 		
 		private void UpdateTimer_Tick(object sender, System.EventArgs e)
@@ -146,7 +147,7 @@ namespace lanteto.simulationControls
 			pYMinStep=lavagna.Size.Height/pYSpan;
 			
 			if(punti.Count>0)
-				pixelUltimaX=(int)(Convert.ToInt32(punti.GetKey(punti.Count-1))*pXMinStep);
+				pixelUltimaX=(int)(Convert.ToSingle(punti.GetKey(punti.Count-1))*pXMinStep);
 
 			Plot();
 			
@@ -342,7 +343,7 @@ namespace lanteto.simulationControls
 				if(punti.Count==0)
 				{
 					punti.Add(X,Y);
-					pixelUltimaX=(int)(Convert.ToInt32(punti.GetKey(punti.Count-1))*pXMinStep);
+					pixelUltimaX=(int)(Convert.ToSingle(punti.GetKey(punti.Count-1))*pXMinStep);
 				}
 				else if(pAcceptSparseData || (int)(X*pXMinStep) >pixelUltimaX)
 				{
@@ -378,7 +379,7 @@ namespace lanteto.simulationControls
 		}
 		private void PlotGraph(Pen penna)
 		{
-			if(!isInitializing && punti.Count !=0)
+			if(g!=null && !isInitializing && punti.Count !=0)
 			{
 				DictionaryEntry p1;
 				p1=new DictionaryEntry(punti.GetKey(0) ,punti.GetByIndex(0));

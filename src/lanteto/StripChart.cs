@@ -33,7 +33,7 @@ namespace lanteto.simulationControls
 		private int pixelUltimaX;
 		
 		// counter of rejected points
-		private int temp;
+		private int rejectedPoints;
 		
 		// vertical axis settings (i.e. measured values axis)
 		private float pYMin;
@@ -355,7 +355,7 @@ namespace lanteto.simulationControls
 				}
 				else
 				{
-					Console.WriteLine(temp++);
+					Console.WriteLine(rejectedPoints++);
 				}
 				
 			}

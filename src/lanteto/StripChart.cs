@@ -251,7 +251,7 @@ namespace lanteto.simulationControls
 			{
 				pXMax=value;
 				pXSpan=Math.Abs(pXMax-pXMin);
-				pXMinStep=(float)(this.Size.Width/pXSpan);
+				pXMinStep=this.Size.Width/pXSpan;
 			}
 		}
 		public float XMin
@@ -261,7 +261,7 @@ namespace lanteto.simulationControls
 			{
 				pXMin=value;
 				pXSpan=Math.Abs(pXMax-pXMin);
-				pXMinStep=(float)(this.Size.Width/pXSpan);
+				pXMinStep=this.Size.Width/pXSpan;
 			}
 		}
 
@@ -272,7 +272,7 @@ namespace lanteto.simulationControls
 			{
 				pYMax=value;
 				pYSpan=Math.Abs(pYMax-pYMin);
-				pYMinStep=(float)(this.Size.Height/pYSpan);
+				pYMinStep=this.Size.Height/pYSpan;
 			}
 		}
 		public float YMin
@@ -282,7 +282,7 @@ namespace lanteto.simulationControls
 			{
 				pYMin=value;
 				pYSpan=Math.Abs(pYMax-pYMin);
-				pYMinStep=(float)(this.Size.Height/pYSpan);
+				pYMinStep=this.Size.Height/pYSpan;
 			}
 		}
 		

@@ -240,13 +240,10 @@ namespace lanteto.simulationControls
 		//Write display value
 		private void Display_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
-			string text;
 			System.Drawing.Graphics graf;
 
 			if(pShowDisplay)
 			{
-				text=pValue.ToString();
-
 				graf=e.Graphics;
 
 				if(graf.MeasureString(pValue.ToString(),pFont).ToSize().Width <= Display.Size.Width)
